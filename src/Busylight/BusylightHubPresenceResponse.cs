@@ -13,8 +13,8 @@ namespace Busylight
 		/// </summary>
 		internal BusylightHubPresenceResponse()
 		{
-			mycommand = new BusylightHubCommand() { };
-			runningcommand = new BusylightHubCommand() { };
+			mycommand = new BusylightHubCommand();
+			runningcommand = new BusylightHubCommand();
 		}
 	}
 }

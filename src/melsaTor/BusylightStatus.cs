@@ -110,13 +110,11 @@ namespace melsaTor.BusylightManager
         /// </summary>
         public void ExecuteBusylightCommand()
         {
-            // The converted colour is not used below, but the call still throws on a colour string
-            // that cannot be parsed.
-            Busylight.BusylightColor _blcolor = string2blcolor(ActualBusylightColor);
+            // The converted colour is not used; the call is kept because it throws on a colour
+            // string that cannot be parsed.
+            string2blcolor(ActualBusylightColor);
             Busylight.BusylightHubPresenceResponse status = new  Busylight.BusylightHubPresenceResponse();
-            Model.Priority priority;
-
-            priority = BusylightManager.FindHighestRunningPriority();
+            Model.Priority priority = BusylightManager.FindHighestRunningPriority();
 
             status.mycommand.sender = ActualDataSource;
             status.mycommand.eventtype = ActualEventType;

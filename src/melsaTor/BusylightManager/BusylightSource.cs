@@ -91,7 +91,7 @@ namespace melsaTor.BusylightManager
                     // Any DWORD above zero counts as alert priority; a missing value reads as 0
                     // and so as false.
                     eventType.IsAlertPriority = Registry.GetDwordValue( $"{BLS_Regkey}\\{DataSourceName}\\{subkey}", "IsAlertPriority", 0 ) > 0;
-                    eventType.EventNames = Registry.GetStringList( $"{BLS_Regkey}\\{DataSourceName}\\{subkey}", "eventnames", out _ ).ToList<string>();
+                    eventType.EventNames = Registry.GetStringList( $"{BLS_Regkey}\\{DataSourceName}\\{subkey}", "eventnames", out _ );
                         
                     eventnames.Add(subkey, eventType);
                 }
@@ -208,7 +208,7 @@ namespace melsaTor.BusylightManager
                 { "Hotkey", new BusylightEventType
                     {
                         IsAlertPriority=true,
-                        EventNames=Registry.GetHotKeysSubkeyList("HotKeys").ToList<string>()
+                        EventNames=Registry.GetHotKeysSubkeyList("HotKeys").ToList()
                     }
                 }
             }

@@ -99,8 +99,7 @@ namespace melsaTor.Model
             {
                 // Built from all three channels, which is why each channel setter also raises
                 // newcolor.
-                var test = System.Windows.Media.Color.FromRgb(corr(newred), corr(newgreen), corr(newblue)).ToString();
-                return test;
+                return System.Windows.Media.Color.FromRgb(corr(newred), corr(newgreen), corr(newblue)).ToString();
             }
         }
 

@@ -100,7 +100,7 @@ namespace melsaTor.Model
                 // An empty eventnames means all events, so every item is then shown checked.
                 if (eventnames.Count > 0)
                 {
-                    foreach (string eventname in Registry.GetSubkeyList("HotKeys").ToList())
+                    foreach (string eventname in Registry.GetSubkeyList("HotKeys"))
                     {
                         if (!string.IsNullOrEmpty(eventname))
                         {
@@ -112,7 +112,7 @@ namespace melsaTor.Model
                 {
                     if (!string.IsNullOrEmpty(eventtype))
                     {
-                        foreach (string eventname in Registry.GetSubkeyList("HotKeys").ToList())
+                        foreach (string eventname in Registry.GetSubkeyList("HotKeys"))
                         {
                             if (!string.IsNullOrEmpty(eventname))
                             {
@@ -152,7 +152,7 @@ namespace melsaTor.Model
                     }
                 }
             }
-            availableevents = tmpList.ToList();
+            availableevents = tmpList;
             RaisePropertyChanged("availableevents");
         }
 
@@ -226,10 +226,9 @@ namespace melsaTor.Model
         /// </summary>
         public Priority(string key)
         {
-            int test = -1;
-            if (int.TryParse(key, out test))
+            if (int.TryParse(key, out int keyprio))
             {
-                this.prio = test;
+                this.prio = keyprio;
                 ReadFromRegistry();
             }
         }
@@ -238,7 +237,6 @@ namespace melsaTor.Model
         {
             if(this.prio > 0)
             {
-                bool dummy = false;
                 // Missing values default to enabled, an empty sender, all event types and alert
                 // priority on.
                 this.enabled = Registry.GetDwordValue("BusylightPriorities\\" + this.prio.ToString(), "enabled", 1) > 0;
@@ -248,7 +246,7 @@ namespace melsaTor.Model
                 // "*" is the stored form of a null event type; SaveToRegistry writes it back the
                 // same way.
                 if (this.eventtype == "*") { this.eventtype = null; }
-                this.eventnames = Registry.GetStringList("BusylightPriorities\\" + this.prio.ToString(), "eventnames", out dummy);
+                this.eventnames = Registry.GetStringList("BusylightPriorities\\" + this.prio.ToString(), "eventnames", out _);
             }
         }
 
