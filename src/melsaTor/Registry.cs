@@ -58,11 +58,6 @@ namespace melsaTor
             }
         }
 
-        internal static string[] GetHotKeysSubkeyList(string path)
-        {
-            return GetSubkeyList(path);
-        }
-
         internal static bool KeyExists(string path, string subkey)
         {
             using (var key = OpenKey($"{path}\\{subkey}"))

@@ -208,7 +208,7 @@ namespace melsaTor.BusylightManager
                 { "Hotkey", new BusylightEventType
                     {
                         IsAlertPriority=true,
-                        EventNames=Registry.GetHotKeysSubkeyList("HotKeys").ToList()
+                        EventNames=Registry.GetSubkeyList("HotKeys").ToList()
                     }
                 }
             }
