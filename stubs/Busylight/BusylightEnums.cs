@@ -13,8 +13,4 @@ namespace Busylight
 	public enum BusylightJingleClip
 	{
 	}
-
-	public interface IBusylightDevice
-	{
-	}
 }
